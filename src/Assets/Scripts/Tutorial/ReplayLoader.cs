@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class ReplayLoader
+{
+    public static string fileToLoad;
+}
