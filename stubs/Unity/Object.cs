@@ -38,7 +38,8 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = Attach(new Transform());
+            transform = new Transform { gameObject = this };
+            components.Add(transform);
             Engine.roots.Add(this);
         }
 

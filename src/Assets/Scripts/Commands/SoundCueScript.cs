@@ -79,9 +79,9 @@ public class SoundCueScript : MonoBehaviour
         }
 
         //if we are recording, send this sound cue number to be played back.
-        if (SceneManager.GetActiveScene().name == "level")
+        if (SceneManager.GetActiveScene().name == "Level")
         {
-            GameObject.FindGameObjectWithTag("ReplayRecorder").GetComponent<ReplayRecordingController>().OnSoundCue(cueNum);
+            GameObject.FindGameObjectWithTag("ReplayManager").GetComponent<ReplayRecordingController>().OnSoundCue(cueNum);
         }
     }
 }
