@@ -14,6 +14,7 @@ public class ReplayDisplay : MonoBehaviour
     void Start()
     {
         directory = Application.persistentDataPath + HighScoreAdderController.directory;
+        Directory.CreateDirectory(directory);
         numReplays = Directory.GetDirectories(directory).Length;
         dropdown = this.gameObject.GetComponent<TMP_Dropdown>();
         
