@@ -57,12 +57,12 @@ public class PauseMenu : MonoBehaviour
 
     IEnumerator LoadMenuAsync()
     {
+        Resume();
         AsyncOperation asyncLoad = SceneManager.LoadSceneAsync("MainMenu");
 
         while (!asyncLoad.isDone)
         {
             yield return null;
         }
-        OnPause();
     }
 }
