@@ -26,6 +26,6 @@ public class HealthComponent : MonoBehaviour
 
     void Kill()
     {
-
+        Destroy(gameObject);
     }
 }
