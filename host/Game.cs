@@ -84,17 +84,18 @@ public static class Game
 
     static bool IsType(Type type, string name) => type != null && (type.Name == name || IsType(type.BaseType, name));
 
-    static bool Fits(ParameterInfo[] parameters, string[] values) =>
-        parameters.Length == 1 && parameters[0].ParameterType == typeof(InputAction.CallbackContext) ? values.Length > 0
-        : parameters.Length == 1 && parameters[0].ParameterType == typeof(string) || parameters.Length == values.Length;
+    static bool Fits(ParameterInfo[] parameters, string[] values)
+    {
+        Type only = parameters.Length == 1 ? parameters[0].ParameterType : null;
+        return only == typeof(InputAction.CallbackContext) ? values.Length > 0 : only == typeof(string) || parameters.Length == values.Length;
+    }
 
     static object Convert(Type type, string[] values, int index, object old)
     {
         if (type == typeof(InputAction.CallbackContext))
         {
             var phase = Enum.Parse<InputActionPhase>(values[0], true);
-            object value = values.Length > 2 ? new Vector2(Number(values[1]), Number(values[2])) : values.Length > 1 ? Number(values[1]) : null;
-            return new InputAction.CallbackContext(phase, value);
+            return new InputAction.CallbackContext(phase, values.Length > 2 ? new Vector2(Number(values[1]), Number(values[2])) : null);
         }
         if (type == typeof(string)) return string.Join(" ", values.Skip(index));
         if (type == typeof(Vector2)) return new Vector2(Number(values[0]), Number(values[1]));

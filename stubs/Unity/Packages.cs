@@ -18,7 +18,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.InputSystem
 {
-    public enum InputActionPhase { Disabled, Waiting, Started, Performed, Canceled }
+    public enum InputActionPhase { Started, Performed, Canceled }
 
     public class InputAction
     {
@@ -34,7 +34,6 @@ namespace UnityEngine.InputSystem
             }
 
             public bool started => phase == InputActionPhase.Started;
-            public bool performed => phase == InputActionPhase.Performed;
             public bool canceled => phase == InputActionPhase.Canceled;
             public T ReadValue<T>() where T : struct => value is T read ? read : default;
         }
