@@ -1,6 +1,5 @@
 // The scenes of StarSpace, built as the Unity editor would have saved them: only the objects the
 // scripts look up, with blank placeholders for art and sound. Prefabs are kept outside the scene.
-using System;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
