@@ -56,4 +56,15 @@ public class PauseTests
         player.Play("PauseMenu.OnPause", "wait 0.5");
         Assert.NotEqual(before[1], Saved("Asteroid"));
     }
+
+    [Fact]
+    public void ResumedLaserSplitsTheAsteroidInItsPath()
+    {
+        using var player = new Player();
+        player.Play("MainMenuManager.LaunchLevel", "wait 1", "Asteroid/Transform.position 0 4", "Asteroid/Rigidbody2D.velocity 0 0", "CharacterController2D.OnFire started",
+            "wait 0.05", "CharacterController2D.OnFire canceled", "PauseMenu.OnPause", "PauseMenu.OnMenu", "wait 0.1");
+        Assert.Contains("[audio] play AsteroidExplosion", player.Play("MainMenuManager.ResumeLevel", "wait 0.8"));
+        Assert.Equal(2, Tagged("Asteroid").Count(a => a.transform.position.x == 0 && a.transform.position.y == 4 && a.GetComponent<Asteroid>()._size == 2));
+        Assert.Empty(Tagged("PProjectile"));
+    }
 }

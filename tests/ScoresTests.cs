@@ -32,6 +32,9 @@ public class ScoresTests
     public void LeaderboardListsScoresHighToLowWithZeroLastAndPlaysAnEntrysReplay()
     {
         using var player = new Player();
+        string empty = player.Play("MainMenuManager.Leaderboards", "wait 0.1", "show", "ToMenu.OnClick", "wait 0.1", "show");
+        Assert.DoesNotContain("Exception", empty);
+        Assert.Contains("scene MainMenu", empty);
         player.Play(Game("Bob", 0));
         player.Play(Game("Ada", 1));
         player.Play(Game("Cy", 2));

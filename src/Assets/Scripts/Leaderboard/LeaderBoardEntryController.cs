@@ -15,6 +15,7 @@ public class LeaderBoardEntryController : MonoBehaviour
         Debug.Log("Leaderboard opened");
         entryDir = Application.persistentDataPath + HighScoreAdderController.directory;
         Debug.Log("Entry dir: " + entryDir);
+        Directory.CreateDirectory(entryDir);
         NumEntries = Directory.GetDirectories(entryDir).Length;
         Debug.Log("With " + NumEntries + " entries");
         

@@ -195,7 +195,7 @@ public class LevelManager : MonoBehaviour
             Quaternion laserRot = Quaternion.Euler(sd.playerProjectilesRotX[i], sd.playerProjectilesRotY[i], sd.playerProjectilesRotZ[i]);
             Vector2 laserVel = new Vector2(sd.playerProjectilesVelX[i], sd.playerProjectilesVelY[i]);
             GameObject laser = Instantiate(_playerProjectile, laserPos, laserRot);
-            laser.name = "Laser";
+            laser.name = "RedLaser(Clone)";
             laser.GetComponent<Rigidbody2D>().velocity = laserVel;
             laser.GetComponent<Laser>().KillOld();
             
