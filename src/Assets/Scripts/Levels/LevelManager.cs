@@ -21,6 +21,7 @@ public class LevelManager : MonoBehaviour
     public int _levelNum;
     public int _lives;
     private GameObject playerShip;
+    private bool _gameEnded;
     // Start is called before the first frame update
     void Start()
     {
@@ -52,7 +53,8 @@ public class LevelManager : MonoBehaviour
     }
 
     private void CheckEndGame() {
-        if (GameObject.FindGameObjectWithTag("Player") == null) {
+        if (!_gameEnded && GameObject.FindGameObjectWithTag("Player") == null) {
+            _gameEnded = true;
             EndGame();
         }
     }
