@@ -62,7 +62,7 @@ public class CharacterController2D : MonoBehaviour
 
         SpawnProjectile();
 
-        _sound.OnPlayAudio(1);
+        _sound.OnPlayAudio(SoundCueScript.playerFireCueNum);
 
         yield return new WaitForSeconds(1f/FIRE_RATE_PER_SECOND);
 
@@ -107,7 +107,7 @@ public class CharacterController2D : MonoBehaviour
 
     public void kill(){
         gameObject.SetActive(false); 
-        _sound.OnPlayAudio(3);
+        _sound.OnPlayAudio(SoundCueScript.playerExplosionCueNum);
         Destroy(this);
     }
     public void OnTriggerEnter2D(Collider2D other){

@@ -106,7 +106,7 @@ public class Asteroid : MonoBehaviour
 
     public void kill(){
         Destroy(gameObject);
-        _sound.OnPlayAudio(4);
+        _sound.OnPlayAudio(SoundCueScript.asteroidExplosionCueNum);
         LevelCarriedData.addIntToscore((40-_size*10));
     }
 }

@@ -94,7 +94,7 @@ public class AlienController : MonoBehaviour
 
     private IEnumerator firingPattern(){
         for(int i=0;i<volleyNum;i++){
-            _sound.OnPlayAudio(2);
+            _sound.OnPlayAudio(SoundCueScript.enemyFireCueNum);
             FireAtPlayer();
             yield return new WaitForSeconds(volleyPeriod/volleyNum);
         }
@@ -136,7 +136,7 @@ public class AlienController : MonoBehaviour
     public void kill(){
         gameObject.SetActive(false);
         Destroy(gameObject);
-        _sound.OnPlayAudio(5);
+        _sound.OnPlayAudio(SoundCueScript.enemyExplosionCueNum);
         LevelCarriedData.addIntToscore(50);
     }
 
