@@ -17,25 +17,25 @@ public class FakeAsteroid : MonoBehaviour
         
     }
     public void setSize(float size){
-        float ranNump = 1;
+        float scale = 1;
         switch (size){
             case 3:
                 gameObject.GetComponent<SpriteRenderer>().sprite = size3;
-                ranNump = size*size * 0.33f;
+                scale = size*size * 0.33f;
                 break;
             case 2:
                 gameObject.GetComponent<SpriteRenderer>().sprite = size2;
-                ranNump = size*size * 0.22f;
+                scale = size*size * 0.22f;
                 break;
             case 1:
                 gameObject.GetComponent<SpriteRenderer>().sprite = size1;
-                ranNump = size * 0.44f;
+                scale = size * 0.44f;
                 break;
             default:
                 gameObject.GetComponent<SpriteRenderer>().sprite = size3;
                 break;
         }
-        transform.localScale = new Vector3(ranNump,ranNump,ranNump);
+        transform.localScale = new Vector3(scale,scale,scale);
     }
     public void kill(){
         Destroy(gameObject);

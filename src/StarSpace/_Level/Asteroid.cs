@@ -33,26 +33,26 @@ public class Asteroid : MonoBehaviour
     public void setSize(int size)
     {
         _size = size;
-        float ranNump = 1;
+        float scale = 1;
         switch (size)
         {
             case 3:
                 gameObject.GetComponent<SpriteRenderer>().sprite = size3;
-                ranNump = _scaleModifier * size * size * 0.33f;
+                scale = _scaleModifier * size * size * 0.33f;
                 break;
             case 2:
                 gameObject.GetComponent<SpriteRenderer>().sprite = size2;
-                ranNump = _scaleModifier * size * size * 0.22f;
+                scale = _scaleModifier * size * size * 0.22f;
                 break;
             case 1:
                 gameObject.GetComponent<SpriteRenderer>().sprite = size1;
-                ranNump = _scaleModifier * size * 0.44f;
+                scale = _scaleModifier * size * 0.44f;
                 break;
             default:
                 gameObject.GetComponent<SpriteRenderer>().sprite = size3;
                 break;
         }
-        transform.localScale = new Vector3(ranNump, ranNump, ranNump);
+        transform.localScale = new Vector3(scale, scale, scale);
     }
     public void Explode()
     {
