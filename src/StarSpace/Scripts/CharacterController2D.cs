@@ -74,7 +74,7 @@ public class CharacterController2D : MonoBehaviour
         GameObject proj = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, -2), transform.rotation);
         proj.SetActive(true);
         proj.GetComponent<Laser>().KillOld();
-        proj.GetComponent<Rigidbody2D>().AddForce((transform.up) * proj.GetComponent<Laser>().speed);
+        proj.GetComponent<Rigidbody2D>().AddForce(transform.up * proj.GetComponent<Laser>().speed);
     }
     public void OnFire(InputAction.CallbackContext input){
         if ( input.started ){

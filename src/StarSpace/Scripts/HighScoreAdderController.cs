@@ -35,7 +35,7 @@ public class HighScoreAdderController : MonoBehaviour
 
         Debug.Log("Getting file names");
         Debug.Log(Directory.GetFiles(fileLocation,"*",SearchOption.TopDirectoryOnly));
-        replayName = fileLocation + ((numReplay)).ToString();
+        replayName = fileLocation + numReplay.ToString();
         Debug.Log("Replay just made: " + replayName);
 
         return replayName;
@@ -47,7 +47,7 @@ public class HighScoreAdderController : MonoBehaviour
         Debug.Log("Continue pressed, trying to save score");
         try
         {
-            if (_InputField.text != null && (_InputField.text).Where(c => !char.IsWhiteSpace(c)).Select(c => c.ToString()).Aggregate((a, b) => a + b) != "")
+            if (_InputField.text != null && _InputField.text.Where(c => !char.IsWhiteSpace(c)).Select(c => c.ToString()).Aggregate((a, b) => a + b) != "")
 
             {
                 Debug.Log("Saving score...");

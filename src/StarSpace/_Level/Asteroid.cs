@@ -107,6 +107,6 @@ public class Asteroid : MonoBehaviour
     public void kill(){
         Destroy(gameObject);
         _sound.OnPlayAudio(SoundCueScript.asteroidExplosionCueNum);
-        LevelCarriedData.addIntToscore((40-_size*10));
+        LevelCarriedData.addIntToscore(40-_size*10);
     }
 }

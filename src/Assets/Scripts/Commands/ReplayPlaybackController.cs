@@ -68,7 +68,6 @@ public class ReplayPlaybackController : MonoBehaviour
     private void LoadStreamToMemory()
     {
         Debug.Log("OpeningFile");
-        string path = Application.persistentDataPath + ReplayRecordingController.replayFolder + fileName;
         if (fileName == null)
         {
             StartCoroutine(LoadMenuAsync());

@@ -104,7 +104,7 @@ public class AlienController : MonoBehaviour
         GameObject proj = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, -2), transform.rotation);
         proj.SetActive(true);
         proj.GetComponent<Laser>().KillOld();
-        proj.GetComponent<Rigidbody2D>().AddForce((dirOfPlayer()) * proj.GetComponent<Laser>().speed);
+        proj.GetComponent<Rigidbody2D>().AddForce(dirOfPlayer() * proj.GetComponent<Laser>().speed);
     }
 
     private void firstMove(){
