@@ -121,30 +121,14 @@ public class LevelManager : MonoBehaviour
         _asteroidNum = 4;
 
         for (int i = 0; i < _asteroidNum; i++) {
-            
             Vector2 spawnCoords = getSafeSpawnCoords(playerShip, 2f);
-            
-            
-            
             GameObject newAsteroid = Instantiate(_asteroid, spawnCoords, new Quaternion(0,0,0,0));
-            
-            
             newAsteroid.transform.position += new Vector3(0,0,-2);
-            
-            
-            
             int size = 3;
-            
-            
-            
             newAsteroid.GetComponent<Asteroid>().setSize(size);
             newAsteroid.GetComponent<Asteroid>().AddMomentum(getRandomDirection(), 1);
-            
-            
-            
             newAsteroid.name = "Asteroid";
             newAsteroid.SetActive(true);
-            
         }
         timeBetweenAlien = timeBetweenAlien_BASE;
     }
