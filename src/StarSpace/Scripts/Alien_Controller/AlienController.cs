@@ -68,8 +68,7 @@ public class AlienController : MonoBehaviour
     }
     private Vector2 getRandomDirection()
     {
-        Vector2 ranDirect = new Vector2(Random.Range(-100, 100), Random.Range(-100, 100)).normalized;
-        return ranDirect;
+        return new Vector2(Random.Range(-100, 100), Random.Range(-100, 100)).normalized;
     }
     private bool checkEntered(){
         hasEntered=false;
